@@ -13,13 +13,13 @@ public class DevExpressApplicationConfigurationContributor : IApplicationConfigu
 {
     public Task ContributeAsync(ApplicationConfigurationContributorContext context)
     {
-        // The designer and the query builder share one handler path, and only the viewer has its
-        // own.
+        // The viewer, the designer and the query builder each have their own handler path, the
+        // route of their controller.
         var dtoValue = new DevExpressReportConfigDto
         {
             ViewerHandlerUri = "/DXXRDVMVC",
             DesignerHandlerUri = "/DXXRDMVC",
-            QueryBuilderHandlerUri = "/DXXRDMVC"
+            QueryBuilderHandlerUri = "/DXXQBMVC"
         };
         context.ApplicationConfiguration.SetProperty("devExpressReport", dtoValue, true);
         return Task.CompletedTask;

@@ -50,6 +50,8 @@ public abstract class GalralinDevExpressReportBase: IServiceProviderAccessor
     
     protected IStringLocalizerFactory LocalizerFactory => LazyServiceProvider.LazyGetRequiredService<IStringLocalizerFactory>();
 
+    protected IReportLayoutService ReportLayoutService => LazyServiceProvider.LazyGetRequiredService<IReportLayoutService>();
+
     public virtual XtraReport GetReport(string id)
     {
         return AsyncHelper.RunSync(() => GetReportAsync(id));
@@ -86,14 +88,15 @@ public abstract class GalralinDevExpressReportBase: IServiceProviderAccessor
         {
             var displayName = reportResult.Report.GetDisplayName().Localize(LocalizerFactory);
             // Landscape is copied from the inner report so the wrapper's orientation matches it.
-            // The loaded report becomes the SubReport source beneath a new CompanyHeader.
+            // The loaded report becomes the SubReport source beneath the company header that the
+            // report layout service gives for that orientation.
             return new MainReport()
             {
                 Landscape = report.Landscape,
                 DisplayName = displayName,
                 CompanyHeader =
                 {
-                    ReportSource = new CompanyHeader(),
+                    ReportSource = await ReportLayoutService.GetCompanyHeaderAsync(report.Landscape),
                 },
                 SubReport =
                 {
