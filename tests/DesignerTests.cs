@@ -15,7 +15,7 @@ public class DesignerTests
         using var host = new ExampleHost();
         var client = await host.SignInAsync("alice");
 
-        var saved = await PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Sales"), ("layout", Layout("Sales", true)));
+        var saved = await SaveAsync(client, "Sales", true);
         var urls = await PostAsync(client, "/DXXRDMVC", ("actionKey", "getUrls"));
         var layout = await PostAsync(client, "/DXXRDMVC", ("actionKey", "getData"), ("arg", "Sales"));
 
@@ -31,7 +31,7 @@ public class DesignerTests
         using var host = new ExampleHost();
         var client = await host.SignInAsync("alice");
 
-        var unknown = await PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Nope"), ("layout", Layout("Nope")));
+        var unknown = await SaveAsync(client, "Nope");
         var unsaved = await PostAsync(client, "/DXXRDMVC", ("actionKey", "getData"), ("arg", "Sales"));
 
         Assert.Equal("The report 'Nope' is not available", unknown.GetProperty("error").GetString());

@@ -61,6 +61,10 @@ public class ExampleHost(params (string Key, string Value)[] settings) : WebAppl
     public static FormUrlEncodedContent Form(params (string Key, string Value)[] fields) =>
         new(fields.Select(f => KeyValuePair.Create(f.Key, f.Value)));
 
+    public static Task<JsonElement> SaveAsync(
+        HttpClient client, string name, bool landscape = false, Type dataSourceType = null, string subreportUrl = null) =>
+        PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", name), ("layout", Layout(name, landscape, dataSourceType, subreportUrl)));
+
     public static string Layout(string name, bool landscape = false, Type dataSourceType = null, string subreportUrl = null) =>
         new XElement(
             "XtraReport",

@@ -23,7 +23,7 @@ public class ViewerTests
     {
         using var host = new ExampleHost();
         var client = await host.SignInAsync("alice");
-        await PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Sales"), ("layout", Layout("Sales", true, typeof(SalesOutput))));
+        await SaveAsync(client, "Sales", true, typeof(SalesOutput));
 
         var opened = await OpenAsync(client, "Sales?Count=3&Region=North");
         client.DefaultRequestHeaders.AcceptLanguage.ParseAdd("ar");
@@ -50,7 +50,7 @@ public class ViewerTests
         var client = await host.SignInAsync("alice");
 
         var missing = await OpenAsync(client, "Sales");
-        await PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Sales"), ("layout", Layout("Sales", false, typeof(SalesOutput))));
+        await SaveAsync(client, "Sales", false, typeof(SalesOutput));
         var unconverted = await OpenAsync(client, "Sales?Count=abc");
 
         Assert.Equal("FaultException occurred: Error while get report 'Sales'..", missing.GetProperty("error").GetString());
@@ -62,8 +62,8 @@ public class ViewerTests
     {
         using var host = new ExampleHost();
         var client = await host.SignInAsync("alice");
-        await PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Sales"), ("layout", Layout("Sales", false, typeof(SalesOutput))));
-        await PostAsync(client, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Main"), ("layout", Layout("Main", false, null, "Sales")));
+        await SaveAsync(client, "Sales", false, typeof(SalesOutput));
+        await SaveAsync(client, "Main", false, null, "Sales");
 
         var opened = await OpenAsync(client, "Main?Count=2&Region=East");
 
@@ -78,7 +78,7 @@ public class ViewerTests
         using var host = new ExampleHost();
         var alice = await host.SignInAsync("alice");
         var bob = await host.SignInAsync("bob");
-        await PostAsync(alice, "/DXXRDMVC", ("actionKey", "setData"), ("arg", "Sales"), ("layout", Layout("Sales")));
+        await SaveAsync(alice, "Sales");
         var documentId = (await OpenAsync(alice, "Sales")).GetProperty("result").GetProperty("documentId").GetString();
 
         var read = await PostAsync(alice, "/DXXRDVMVC", ("actionKey", "getDocument"), ("arg", documentId));
