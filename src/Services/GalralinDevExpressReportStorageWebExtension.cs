@@ -17,11 +17,10 @@ using Microsoft.Extensions.Logging;
 using Ixtetor.Galralin.Content;
 using Ixtetor.Galralin.Reporting.Reports;
 using Ixtetor.Galralin.Threading;
-using ReportStorageExtension = DevExpress.XtraReports.Web.Extensions.ReportStorageWebExtension;
 
 namespace Ixtetor.Galralin.AspNetCore.Mvc.DevExpress.Services;
 
-public class GalralinDevExpressReportStorageWebExtension : ReportStorageExtension
+public class GalralinDevExpressReportStorageWebExtension : ReportStorageWebExtension
 {
     private readonly IGalralinReportsIntegrationService appService;
     private readonly ILogger<GalralinDevExpressReportStorageWebExtension> logger;
