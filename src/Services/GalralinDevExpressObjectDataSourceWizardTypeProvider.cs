@@ -21,23 +21,18 @@ public class GalralinDevExpressObjectDataSourceWizardTypeProvider: IObjectDataSo
 
     public IEnumerable<Type> GetAvailableTypes(string context)
     {
-        var items = appService.GetReports()
+        return appService.GetReports()
             .Items
-            .Select( BuildReportProvider)
+            .Select(GetOutputType)
             .ToArray();
-        return items;
     }
 
     /// <summary>
-    /// Select passes each report together with its index. The result is the type named by
-    /// OutputTypeName, or null when Type.GetType cannot resolve that name, in which case the array
-    /// holds a null entry.
+    /// The result is the type named by OutputTypeName, or null when Type.GetType cannot resolve
+    /// that name, in which case the array holds a null entry.
     /// </summary>
-    private Type? BuildReportProvider(Reporting.GalralinReportInfo dto, int arg2)
+    private Type? GetOutputType(Reporting.GalralinReportInfo reportInfo)
     {
-        var provider = Type.GetType(dto.ReportProviderTypeName);
-        var input = Type.GetType(dto.InputTypeName);
-        var result = Type.GetType(dto.OutputTypeName);
-        return result;
+        return Type.GetType(reportInfo.OutputTypeName);
     }
 }
