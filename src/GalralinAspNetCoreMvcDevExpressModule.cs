@@ -42,7 +42,6 @@ public class GalralinAspNetCoreMvcDevExpressModule : GalralinModule
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
         var hostingEnvironment = context.Services.GetHostingEnvironment();
-        var configuration = context.Services.GetConfiguration();
 
         ConfigureDevExpress(context, hostingEnvironment);
 
@@ -64,7 +63,6 @@ public class GalralinAspNetCoreMvcDevExpressModule : GalralinModule
     public override void OnApplicationInitialization(ApplicationInitializationContext context)
     {
         var app = context.GetApplicationBuilder();
-        var hostingEnvironment = context.GetEnvironment();
 
         var reportingOptions = app.ApplicationServices
             .GetRequiredService<IOptions<GalralinReportingOptions>>()

@@ -3,7 +3,6 @@
  * passes, collects pre-configuration actions and options, and takes part in application start.
  */
 using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Ixtetor.Galralin.Modularity;
@@ -52,6 +51,4 @@ public class ApplicationInitializationContext(IApplicationBuilder app)
     public IServiceProvider ServiceProvider => app.ApplicationServices;
 
     public IApplicationBuilder GetApplicationBuilder() => app;
-
-    public IWebHostEnvironment GetEnvironment() => ServiceProvider.GetRequiredService<IWebHostEnvironment>();
 }

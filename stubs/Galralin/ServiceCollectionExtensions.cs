@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Galralin framework's application start: orders the modules by DependsOn, runs
  * their service configuration with registration by convention, and runs their initialization; also
- * gives the host's environment and configuration, and adds MVC application parts once.
+ * gives the host's environment, and adds MVC application parts once.
  */
 using System.Reflection;
 using Ixtetor.Galralin.DependencyInjection;
@@ -9,7 +9,6 @@ using Ixtetor.Galralin.Modularity;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.ApplicationParts;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
 namespace Microsoft.Extensions.DependencyInjection;
@@ -54,9 +53,6 @@ public static class GalralinServiceCollectionExtensions
 
     public static IWebHostEnvironment GetHostingEnvironment(this IServiceCollection services) =>
         services.GetSingletonInstance<IWebHostEnvironment>();
-
-    public static IConfiguration GetConfiguration(this IServiceCollection services) =>
-        services.GetSingletonInstance<IConfiguration>();
 
     public static IMvcBuilder AddApplicationPartIfNotExists(this IMvcBuilder builder, Assembly assembly)
     {
