@@ -131,8 +131,7 @@ public class GalralinDevExpressWebDocumentViewerController : WebDocumentViewerCo
                 formCollect.Add(key, arg);
             }
 
-            var newForm = new FormCollection(formCollect);
-            Request.Form = newForm;
+            Request.Form = new FormCollection(formCollect);
         }
     }
 

@@ -62,8 +62,7 @@ public abstract class GalralinDevExpressReportBase: IServiceProviderAccessor
         // GetReportDataAsync throws a FaultException when the report has no content, so a layout
         // is never built from null bytes.
         var reportResult = await GalralinReportStorageWebExtension.GetReportDataAsync(id);
-        var layout = await GetReportAsync(reportResult);
-        return layout;
+        return await GetReportAsync(reportResult);
     }
 
     public virtual XtraReport GetMainReportLayout()
@@ -76,14 +75,12 @@ public abstract class GalralinDevExpressReportBase: IServiceProviderAccessor
         // The main layout is read under the fixed id "Main" and skips ProcessReportAsync, so no
         // provider registration or data source injection is applied to it.
         var reportLayoutBytes = await ReportStorageWebExtension.GetDataAsync("Main");
-        var report = DeserializeReport(reportLayoutBytes);
-        return report;
+        return DeserializeReport(reportLayoutBytes);
     }
 
     protected virtual async Task<XtraReport> GetReportAsync(GetReportResult reportResult)
     {
-        var data = reportResult.Content;
-        var report = await this.ProcessReportAsync(data);
+        var report = await this.ProcessReportAsync(reportResult.Content);
         if (IsViewer())
         {
             var displayName = reportResult.Report.GetDisplayName().Localize(LocalizerFactory);
@@ -139,7 +136,6 @@ public abstract class GalralinDevExpressReportBase: IServiceProviderAccessor
     protected virtual XtraReport DeserializeReport(byte[] reportLayoutBytes)
     {
         using var ms = new MemoryStream(reportLayoutBytes);
-        var report = XtraReport.FromXmlStream(ms, true);
-        return report;
+        return XtraReport.FromXmlStream(ms, true);
     }
 }

@@ -25,7 +25,6 @@ public class GalralinDevExpressReportProvider : GalralinDevExpressReportBase, IR
 
     public async Task<XtraReport> GetReportAsync(string id, ReportProviderContext context)
     {
-        var result = await GetReportAsync(id);
-        return result;
+        return await GetReportAsync(id);
     }
 }

@@ -137,8 +137,7 @@ public class GalralinDevExpressReportStorageWebExtension : ReportStorageWebExten
     private bool ReportFound(string reportId)
     {
         // This lookup is synchronous, and only its Success flag is used.
-        var result = appService.FindReportByName(reportId);
-        return result.Success;
+        return appService.FindReportByName(reportId).Success;
     }
 
     private static byte[] ReportToByteArray(XtraReport report)

@@ -17,7 +17,6 @@ public class GalralinDevExpressWebDocumentViewerReportResolver: GalralinDevExpre
 
     public virtual XtraReport Resolve(string reportEntry)
     {
-        var layout = this.GetReport(reportEntry);
-        return layout;
+        return this.GetReport(reportEntry);
     }
 }

@@ -124,7 +124,6 @@ internal class ObjectDataSourceInjector : IObjectDataSourceInjector
         var converter = TypeDescriptor.GetConverter(dataType);
         // Invariant culture makes "1.5" parse the same way whatever the server's culture is, and
         // text that cannot be converted throws.
-        var converted = converter.ConvertFromString(null, CultureInfo.InvariantCulture, valueToConvert);
-        return converted;
+        return converter.ConvertFromString(null, CultureInfo.InvariantCulture, valueToConvert);
     }
 }
