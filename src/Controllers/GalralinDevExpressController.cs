@@ -110,7 +110,7 @@ public class GalralinDevExpressWebDocumentViewerController : WebDocumentViewerCo
         if (Request.Form.TryGetValue("actionKey", out var actionKeys) && actionKeys.FirstOrDefault() == "openReport"
             && Request.Form.TryGetValue("arg", out var args))
         {
-            var formCollect = new Dictionary<string, StringValues>();
+            var formFields = new Dictionary<string, StringValues>();
             var form = Request.Form;
             foreach (var key in form.Keys)
             {
@@ -128,10 +128,10 @@ public class GalralinDevExpressWebDocumentViewerController : WebDocumentViewerCo
                     arg = new[] { argUnescaped };
                 }
 
-                formCollect.Add(key, arg);
+                formFields.Add(key, arg);
             }
 
-            Request.Form = new FormCollection(formCollect);
+            Request.Form = new FormCollection(formFields);
         }
     }
 
